@@ -1,0 +1,295 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.MediaCenter.UI;
+using System.Text.RegularExpressions;
+
+namespace Playkanaler
+{
+    /// <summary>
+    /// Setting for the service's own pages. The url value "0" selects the start view; any other
+    /// value is one page address to load.
+    /// </summary>
+    public class SvtSetting : Setting
+    {
+        public SvtSetting()
+        {
+            EpView NoView = new EpView();
+
+            View = NoView;
+            // Stays -1 until loadingDone picks the selected tab.
+            SelectedTabIndex = -1;
+            Heading = "SvtPlay";
+        }
+
+        bool wm = false;
+        bool hasplayer = false;
+        string mediaurl = "";
+        string mediatitle = "";
+        string mediadesc = "";
+        /// <summary>
+        /// Static, so it is shared by every SvtSetting. ClickItem stores the clicked title here
+        /// before the child setting loads, and the title check reads it afterwards.
+        /// </summary>
+        static string pltitle = "";
+        private List<SvtPage> pagew = new List<SvtPage>();
+        /// <summary>
+        /// "0" is the value doLoading checks for. It loads the category page and the front page
+        /// instead of a single address.
+        /// </summary>
+        public string url = "0";
+
+        public static string PlayTitle
+        {
+            get { return pltitle; }
+            set { pltitle = value; }
+        }
+
+        public string MediaTitle
+        {
+            get { return mediatitle; }
+            set
+            {
+                mediatitle = value;
+                FirePropertyChanged("MediaTitle");
+            }
+        }
+
+        public string MediaDesc
+        {
+            get { return mediadesc; }
+            set
+            {
+                mediadesc = value;
+                FirePropertyChanged("MediaDesc");
+            }
+        }
+
+        public string MediaUrl
+        {
+            get { return mediaurl; }
+            set
+            {
+                mediaurl = value;
+                FirePropertyChanged("MediaUrl");
+            }
+        }
+
+
+        public bool HasPlayer
+        {
+            get { return hasplayer; }
+            set
+            {
+                hasplayer = value;
+                FirePropertyChanged("HasPlayer");
+            }
+        }
+
+        public bool HasWM
+        {
+            get { return wm; }
+            set
+            {
+                wm = value;
+                FirePropertyChanged("HasWM");
+            }
+        }
+
+
+        public static string CategoryUrl
+        {
+            get { return "http://svtplay.se/kategorier"; }
+        }
+        public static string AZUrl
+        {
+            get { return "http://svtplay.se/alfabetisk"; }
+        }
+
+        /// <summary>
+        /// Items from a PrimaTab are handed back to that tab. Other items with a playprima.se
+        /// address do nothing here. For the rest, the target page is loaded. It is played at once
+        /// if its player title matches the clicked title. Otherwise it opens as a new page of tabs.
+        /// </summary>
+        public override void ClickItem(Item item)
+        {
+            // SelectedTab must be set before an item can be clicked.
+            if (SelectedTab.GetType() == typeof(PrimaTab))
+            {
+                ((PrimaTab)SelectedTab).Click(item);
+                return;
+            }
+            PlayTitle = item.Title;
+            // Every clicked item needs a "Url" attribute.
+            if (!item.Attributes["Url"].ToString().Contains("playprima.se"))
+            {
+                SvtSetting s = new SvtSetting();
+                s.url = item.Attributes["Url"].ToString();
+                // Called directly rather than through Load, so the page is downloaded and parsed
+                // on this thread before the click returns.
+                s.doLoading(s.url);
+                s.loadingDone(s.url);
+                // Marked loaded so Load on the child setting does not fetch the page a second
+                // time.
+                s.Loaded = true;
+                s.Heading = item.Title;
+                if (s.MediaTitle != null && s.MediaUrl != null && s.MediaUrl != "")
+                {
+                    string title = s.MediaTitle;
+                    // List titles may be cut off with "...". The media title is cut at the same
+                    // position so EndsWith can match. For example, "Rapport 19..." has "..." at
+                    // index 10, so "Rapport 19.30" becomes "Rapport 19...".
+                    if (PlayTitle.Contains("..."))
+                        title = title.Remove(PlayTitle.IndexOf("...")) + "...";
+                    if (PlayTitle.EndsWith(title))
+                    {
+
+                        // A "url:" address is a stream list for the flash player. It is
+                        // percent-encoded and passed as dynamicStreams to the web player, which
+                        // opens in the Media Center browser.
+                        if (s.MediaUrl.StartsWith("url:"))
+                        {
+                            string[] to = { ":", "/", "," };
+                            string[] from = { "%3A", "%2F", "%2C" };
+                            // The pipe is encoded first. "%" itself is never encoded, so existing
+                            // escapes pass through unchanged. The "url:" prefix is encoded too:
+                            // "url:a/b,c" becomes "url%3Aa%2Fb%2Cc".
+                            string st = '|'+"";
+                            string si = "%7C";
+                            s.MediaUrl = s.MediaUrl.Replace(st, si);
+                            for (int i = 0; i < 3; i++)
+                                s.MediaUrl = s.MediaUrl.Replace(to[i], from[i]);
+                            s.MediaUrl = String.Format("http://svt.se/svt/road/Classic/shared/flash/VideoPlayer/svtplayer-2010.2.swf?dynamicStreams={0}&autostart=true", s.MediaUrl);
+                            Microsoft.MediaCenter.Hosting.AddInHost.Current.MediaCenterEnvironment.NavigateToPage(default(Microsoft.MediaCenter.PageId), s.MediaUrl);
+                            Settings.WriteReg("lasturl", s.MediaUrl);
+                        }
+                        else Play(s.MediaUrl);
+                        return;
+                    }
+                }
+                // Pages that are not played directly open the default page, with the child setting
+                // passed as "Setting".
+                Dictionary<string, object> param = new Dictionary<string, object>();
+                param.Add("Setting", s);
+                Microsoft.MediaCenter.Hosting.PageSession.Current.GoToPage(@"resx://Playkanaler/Playkanaler.Resources/Default#Default", param);
+            }
+        }
+
+        /// <summary>
+        /// Downloading runs on a worker thread. loadingDone then gets the same url once the
+        /// download finishes.
+        /// </summary>
+        public override void Load()
+        {
+            if (!Loaded)
+            {
+                Application.DeferredInvokeOnWorkerThread(doLoading, loadingDone, url);
+            }
+        }
+
+
+
+        /// <summary>
+        /// Fills pagew with one page for a normal address, or two pages (categories, then the front
+        /// page) for "0".
+        /// </summary>
+        private void doLoading(object obj)
+        {
+            if ((string)obj != "0")
+            {
+                pagew.Clear();
+                pagew.Add(new SvtPage());
+                pagew[0].Navigate((string)obj);
+            }
+            else
+            {
+                pagew.Clear();
+                pagew.Add(new SvtPage());
+                pagew[0].Navigate(CategoryUrl);
+                // Set after Navigate because parse replaces the title with the page's head title.
+                // This names the first tab "Kategorier".
+                pagew[0].title = "Kategorier";
+                pagew.Add(new SvtPage());
+                pagew[1].Navigate("http://svtplay.se");
+            }
+        }
+
+        /// <summary>
+        /// Builds tabs from each downloaded page in order. The media fields are overwritten for
+        /// each page, so the last page processed decides them.
+        /// </summary>
+        private void loadingDone(object obj)
+        {
+            View NoView = new EpView();
+            for (int i = 0; i < pagew.Count; i++)
+            {
+                // A page without content lists ends the whole loop. Later pages, including their
+                // header links, are not added.
+                if (pagew[i].Lists.Count == 0)
+                    return;
+                // Only the first content list of a page becomes tabs.
+                ContentList Contents = pagew[i].Lists[0];
+                MediaUrl = pagew[i].mediapath;
+                HasPlayer = pagew[i].hasPlayer;
+                HasWM = pagew[i].wm;
+                MediaTitle = pagew[i].mediatitle;
+                MediaDesc = pagew[i].mediadesc;
+
+                if (Contents.TabLinks.Count > 0)
+                {
+                    int tabindex = 0;
+                    // Each tab link becomes a tab that loads itself later. Only the selected link
+                    // is filled now, from items and paging data already downloaded.
+                    foreach (SvtItem svtItem in Contents.TabLinks)
+                    {
+                        SvtCLTab katTab = new SvtCLTab(Tabs.Count, svtItem, pagew[i], Contents.TagId,"",-1);
+                        katTab.View = NoView;
+                        if (svtItem.selected)
+                        {
+                            katTab.AddItemFromList(Contents.Items.ToArray(), "");
+                            katTab.IsLoaded = true;
+                            katTab.pagecount = Contents.numpages;
+                            katTab.pagelinktemplate = Contents.pagelinktemplate;
+                            SelectedTabIndex = tabindex;
+                        }
+                        tabindex++;
+                        Tabs.Add(katTab);
+                    }
+
+                }
+                else
+                {
+
+                    // No tab links: the whole list becomes one tab named after the page title. It
+                    // carries the paging data so it can load itself.
+                    SvtCLTab katTab = new SvtCLTab(Tabs.Count, new SvtItem(pagew[i].title), pagew[i], Contents.TagId, Contents.pagelinktemplate, Contents.numpages);
+                    katTab.View = NoView;   
+                    SelectedTabIndex = 0;
+                    Tabs.Add(katTab);
+                }
+                // Header links go to an extra "Mer" list tab after the content tabs. Links without
+                // a title are left out.
+                if (pagew[i].HeaderLinks.Count > 0)
+                {
+                    Tab MerTab = new Tab("Mer", Tabs.Count);
+                    View v = new View("List", "ListItem");
+                    v.EndPadding = 500;
+                    v.ShowBackground = true;
+                    MerTab.View = v;
+                    Group merlist = new Group("");
+                    foreach (SvtItem svtItem in pagew[i].HeaderLinks)
+                    {
+                        if (svtItem.Title != "" && svtItem.Title != null)
+                        { Item it = svtItem.ToItem(); it.Index = MerTab.Count; merlist.Add(it); }
+                    }
+                    MerTab.Add(merlist);
+                    Tabs.Add(MerTab);
+
+                }
+
+
+            }
+        }
+    }
+
+}
