@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.MediaCenter.TV.Previews;
 using Microsoft.MediaCenter.UI;
 using System.Threading;
 
@@ -52,7 +51,7 @@ namespace Playkanaler
             Group Clips = new Group("");
             int count = 0;
             if (reverse)
-                clips.Reverse();
+                clips = clips.Reverse();
             foreach (var group in clips)
             {
                 if (group.genre.ToString() != "")
@@ -112,7 +111,7 @@ namespace Playkanaler
 
             int count = 0;
             if (reverse)
-                clips.Reverse();
+                clips = clips.Reverse();
             foreach (var group in clips)
             {
                 // Each item is posted to the UI thread, which is the only place g2 is changed.

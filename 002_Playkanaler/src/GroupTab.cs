@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.MediaCenter.TV.Previews;
 using Microsoft.MediaCenter.UI;
 
 namespace Playkanaler
@@ -29,7 +28,7 @@ namespace Playkanaler
             {
                 var genres = fil.OrderBy(film => film.Attributes[groupby1]).GroupBy(film => film.Attributes[groupby1].ToString()).Select(g => new { genre = g.Key, Movies = g });
                 if (reverse1)
-                    genres.Reverse();
+                    genres = genres.Reverse();
                 int i = 1;
                 // Groups are walked in reverse of their sorted order, so the highest value comes
                 // first.

@@ -79,7 +79,7 @@ namespace Playkanaler
                 WebClient client = new WebClient();
                 client.Encoding = Encoding.UTF8;
                 client.Headers.Add("User-Agent", "Mozilla/4.0+"); 
-                string query = url.Substring(url.IndexOf('?') + 1);
+                string query = url.Contains("?") ? url.Substring(url.IndexOf('?') + 1) : "";
                 if (url.Contains("?"))
                     url = url.Remove(url.IndexOf('?'));
                 Uri uri = new Uri(url);

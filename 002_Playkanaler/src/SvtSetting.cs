@@ -237,7 +237,6 @@ namespace Playkanaler
 
                 if (Contents.TabLinks.Count > 0)
                 {
-                    int tabindex = 0;
                     // Each tab link becomes a tab that loads itself later. Only the selected link
                     // is filled now, from items and paging data already downloaded.
                     foreach (SvtItem svtItem in Contents.TabLinks)
@@ -250,9 +249,8 @@ namespace Playkanaler
                             katTab.IsLoaded = true;
                             katTab.pagecount = Contents.numpages;
                             katTab.pagelinktemplate = Contents.pagelinktemplate;
-                            SelectedTabIndex = tabindex;
+                            SelectedTabIndex = Tabs.Count;
                         }
-                        tabindex++;
                         Tabs.Add(katTab);
                     }
 
@@ -289,6 +287,9 @@ namespace Playkanaler
 
 
             }
+            // The start view ends with the high-definition listing.
+            if ((string)obj == "0")
+                Tabs.Add(new PrimaTab());
         }
     }
 
