@@ -134,7 +134,7 @@ namespace Playkanaler.Tests
         /// </summary>
         protected string Run(string commands, string dir)
         {
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + AppDomain.CurrentDomain.BaseDirectory + "Host.exe\"");
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Host.exe") + "\"");
             info.UseShellExecute = false;
             info.RedirectStandardInput = true;
             info.RedirectStandardOutput = true;
