@@ -71,7 +71,11 @@ namespace Playkanaler.Tests
             Assert.Contains("iexplore: http://flvplayer.viastream.viasat.tv/flvplayer/play/swf/player100324.swf?affiliate=2se&country=se&id=1002&playerVersion=embed\n", output);
             Assert.Contains("Media Center: Dialog IP: ", output);
             Assert.EndsWith("user32: screen saver turned on\n", output);
-            Assert.Equal("http://flvplayer.viastream.viasat.tv/flvplayer/play/swf/player100324.swf?affiliate=2se&country= - Windows Internet Explorer", File.ReadAllText(Path.Combine(dir, @"c:\playstr.txt")));
+            Assert.Equal("http://flvplayer.viastream.viasat.tv/flvplayer/play/swf/player100324.swf?affiliate=2se&country=se&id=1002&playerVersion=embed - Windows Internet Explorer", File.ReadAllText(Path.Combine(dir, @"c:\playstr.txt")));
+            // Where the title file cannot be written, the player starts all the same.
+            File.Delete(Path.Combine(dir, @"c:\playstr.txt"));
+            Directory.CreateDirectory(Path.Combine(dir, @"c:\playstr.txt"));
+            Assert.Contains("iexplore: http://flvplayer.viastream.viasat.tv/flvplayer/play/swf/player100324.swf?affiliate=2se&country=se&id=1001&playerVersion=embed\n", Run("click 4\nclick 0\nclick 0\n", dir));
             Directory.Delete(dir, true);
         }
 

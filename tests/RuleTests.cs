@@ -55,6 +55,9 @@ namespace Playkanaler.Tests
             Assert.Equal(new[] { "script", "i" }, html.Objects.Select(t => t.Name));
             Assert.Equal("", html.Objects[0].String);
             Assert.Equal("ja", html.Objects[1].String);
+            // A comment first in the document, and a script in capitals.
+            html = (Tag)Doc("<!-- sida --><HTML><SCRIPT>x='<b>';</SCRIPT><i>ja</i></HTML>").Objects[0];
+            Assert.Equal(new[] { "SCRIPT", "i" }, html.Objects.Select(t => t.Name));
         }
 
         [Fact]
@@ -73,13 +76,14 @@ namespace Playkanaler.Tests
         public void StructureParsesNestedObjectsArraysAndQuotedSeparators()
         {
             Structure st = new Structure();
-            st.Parse("\"a\":\"x, y: z\",\"b\":{\"c\":\"1\",\"d\":{\"e\":2}},\"f\":[{\"g\":\"3\"},{\"g\":\"4\"}],\"h\":\"5\"");
+            st.Parse("\"a\":\"x, y: z\",\"b\":{\"c\":\"1\",\"d\":{\"e\":2}},\"f\":[{\"g\":\"3\"},{\"g\":\"4\"}],\"h\":\"5\",\"n\":[\"6\",7]");
             Assert.Equal("x, y: z", st.Members["a"]);
             Structure b = (Structure)st.Members["b"];
             Assert.Equal("1", b.Members["c"]);
             Assert.Equal("2", ((Structure)b.Members["d"]).Members["e"]);
             Assert.Equal(new[] { "3", "4" }, ((List<object>)st.Members["f"]).Select(s => ((Structure)s).Members["g"]));
             Assert.Equal("5", st.Members["h"]);
+            Assert.Equal(new[] { "6", "7" }, (List<object>)st.Members["n"]);
         }
 
         [Fact]
@@ -151,6 +155,9 @@ namespace Playkanaler.Tests
             Assert.Equal(new[] { "NavigateToPage ExtensibilityUrl file://" + Settings.Path + "player43.html?rtmp://fl11.c90909.cdn.qbrick.com/90909/vetenskapens_varld.mp4" }, Requests);
             svt.ClickItem(Link("Vetenskapens värld igen", "/v/vetenskapens-varld"));
             Assert.Equal("Vetenskapens värld igen", Page.Heading);
+            // Dots past the end of the media title: no match, so the page opens.
+            svt.ClickItem(Link("Senaste: Vetenskapens värld...", "/v/vetenskapens-varld"));
+            Assert.Equal("Senaste: Vetenskapens värld...", Page.Heading);
             Assert.Single(Requests);
         }
 
@@ -162,6 +169,17 @@ namespace Playkanaler.Tests
             svt.ClickItem(Items(svt)[4]);
             Assert.Equal(pages, PageSession.Current.Pages.Count);
             Assert.Empty(Requests);
+        }
+
+        [Fact]
+        public void SvtPageReadsEachPlayerAfresh()
+        {
+            SvtPage page = new SvtPage();
+            page.Navigate("http://svtplay.se/v/mastarnas-mastare");
+            Assert.True(page.wm);
+            page.Navigate("/v/vetenskapens-varld");
+            Assert.Equal("rtmp://fl11.c90909.cdn.qbrick.com/90909/vetenskapens_varld.mp4", page.mediapath);
+            Assert.False(page.wm);
         }
 
         [Fact]

@@ -119,6 +119,7 @@ namespace Playkanaler
                     Application.DeferredInvoke(new DeferredHandler(additem), new FilterItem(attribute, attribute, group.genre.ToString(), count));
                 else 
                     Application.DeferredInvoke(new DeferredHandler(additem), new FilterItem(attribute, attribute, "Okänt", count));
+                count++;
             }
             
           

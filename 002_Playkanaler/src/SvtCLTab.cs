@@ -129,7 +129,9 @@ namespace Playkanaler
                 Group g = new Group(group);
                 foreach (SvtItem i in li)
                 {
-                    g.Add(i.ToItem());
+                    Item item = i.ToItem();
+                    item.Index = g.Count;
+                    g.Add(item);
                 }
                 this.Add(g);
             }

@@ -21,7 +21,7 @@ namespace Playkanaler
         public string mediapath = "";
         /// <summary>
         /// Static: the last address resolved by any SvtPage. fixUrl uses it as the base for a
-        /// query-only link when this page has no previous address.
+        /// query-only or relative link when this page has no previous address.
         /// </summary>
         static string urlnull = "";
         public string lasturl;
@@ -40,7 +40,7 @@ namespace Playkanaler
 
         public string fixUrl(string Url)
         {
-            if (!Url.StartsWith("http://"))
+            if (!Url.StartsWith("http://") && !Url.StartsWith("https://"))
             {
                 if (Url.StartsWith("?"))
                 {
@@ -55,15 +55,20 @@ namespace Playkanaler
                 else if (Url.StartsWith("/"))
                     Url = "http://svtplay.se" + Url;
                 else
+                {
+                    if (lasturl == null)
+                        lasturl = urlnull;
                     Url = lasturl.Remove(lasturl.LastIndexOf("/") + 1) + Url;
+                }
             }
             return Url;
         }
 
         /// <summary>
-        /// lasturl takes the previous address before the new one is resolved. Any failure is
-        /// swallowed. A failed download leaves earlier results in place, and on a new page Lists
-        /// stays empty, which loadingDone treats as the end.
+        /// lasturl takes the previous address before the new one is resolved, and the new one
+        /// before the page is parsed, so the page's relative image addresses resolve against it.
+        /// Any failure is swallowed. A failed download leaves earlier results in place, and on a
+        /// new page Lists stays empty, which loadingDone treats as the end.
         /// </summary>
         public void Navigate(string Url)
         {
@@ -86,6 +91,7 @@ namespace Playkanaler
                 UriBuilder Urlbuilder = new UriBuilder(uri);
                 Urlbuilder.Query = query;
                 string s = client.DownloadString(Urlbuilder.Uri);
+                lasturl = url;
                 parse(s);
             }
             catch
@@ -102,6 +108,7 @@ namespace Playkanaler
             s = "";
             Lists.Clear();
             hasPlayer = false;
+            wm = false;
             mediapath = "";
             HeaderLinks.Clear();
             str = str.Replace("\v", "").Replace("\n", "").Replace("\r", "");
@@ -181,7 +188,7 @@ namespace Playkanaler
                                     {
                                         foreach (var item2 in item1.Objects)
                                         {
-                                            if (item2.Name == "div" && item2.Attributes["class"] == "external-player")
+                                            if (item2.Name == "div" && item2.Attributes.ContainsKey("class") && item2.Attributes["class"] == "external-player")
                                             {
                                                 mediapath = item2.Objects[0].Attributes["href"];
                                                 wm = true;

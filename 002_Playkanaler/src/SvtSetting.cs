@@ -138,8 +138,9 @@ namespace Playkanaler
                     string title = s.MediaTitle;
                     // List titles may be cut off with "...". The media title is cut at the same
                     // position so EndsWith can match. For example, "Rapport 19..." has "..." at
-                    // index 10, so "Rapport 19.30" becomes "Rapport 19...".
-                    if (PlayTitle.Contains("..."))
+                    // index 10, so "Rapport 19.30" becomes "Rapport 19...". A media title shorter
+                    // than that position is left whole and does not match.
+                    if (PlayTitle.Contains("...") && PlayTitle.IndexOf("...") <= title.Length)
                         title = title.Remove(PlayTitle.IndexOf("...")) + "...";
                     if (PlayTitle.EndsWith(title))
                     {

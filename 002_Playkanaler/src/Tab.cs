@@ -94,13 +94,13 @@ namespace Playkanaler
             set { title = value; }
         }
         /// <summary>
-        /// Numbers the items in the groups field from 0 across groups, e.g. groups of 2 and 3 items
+        /// Numbers the items in the tab's groups from 0 across groups, e.g. groups of 2 and 3 items
         /// get 0 to 4.
         /// </summary>
         public void setindex()
         {
             int i = 0;
-            foreach (Group g in groups)
+            foreach (Group g in this)
             {
                 foreach (Item it in g)
                 {

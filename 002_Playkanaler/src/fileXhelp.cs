@@ -1,6 +1,7 @@
 using System;
 using Microsoft.MediaCenter.UI;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Playkanaler
@@ -75,7 +76,8 @@ namespace Playkanaler
         public void msg()
         {
             string str = "";
-            foreach (DirectoryInfo di in blocks)
+            // The first block is the drive list, not a folder, so it is passed over.
+            foreach (DirectoryInfo di in blocks.OfType<DirectoryInfo>())
             {
                     str += di.Name + "\n";
             }

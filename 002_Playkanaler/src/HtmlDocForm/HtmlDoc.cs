@@ -23,13 +23,15 @@ namespace HtmlDocForm
         /// <summary>
         /// Entities replaced before parsing. Quote entities are removed rather than decoded,
         /// because a literal quote would be read by parse as the start of a quoted field.
+        /// "&amp;" comes last, so an escaped "&amp;quot;" becomes "&quot;" and is not decoded a
+        /// second time.
         /// </summary>
         public static string[,] replace = 
         {
-        { "&amp;","&"},
         { "&#034;",""},
         { "&quot;",""},
-        { "&#039;","-"}
+        { "&#039;","-"},
+        { "&amp;","&"}
         };
 
         public List<Object> Objects
@@ -233,11 +235,11 @@ namespace HtmlDocForm
 
                                 // "<?", and "<!" not followed by '-', are declarations. "<!-"
                                 // starts a comment that is skipped up to "-->" and never added.
-                                if (str[i + 1] == '?')
+                                if (i + 1 < str.Length && str[i + 1] == '?')
                                 {
                                     t.Type = Type.Declaration;
                                 }
-                                if (str[i + 1] == '!' && str[i + 2] != '-')
+                                if (i + 2 < str.Length && str[i + 1] == '!' && str[i + 2] != '-')
                                 {
                                     t.Type = Type.Declaration;
                                 }
@@ -251,7 +253,7 @@ namespace HtmlDocForm
                                 htmltext = "";
                                 skrift = true;
 
-                                if (str[i + 1] == '!' && str[i + 2] == '-')
+                                if (i + 2 < str.Length && str[i + 1] == '!' && str[i + 2] == '-')
                                 {
                                     t.Type = Type.Comment;
                                     skrift = false;
@@ -264,7 +266,7 @@ namespace HtmlDocForm
                             #region tag record
                             else if (skrift && str[i] == '>')
                             {
-                                t.Name = tag;
+                                t.Name = tag.TrimEnd('/');
 
                                 // The name ends at the first space and the rest goes to
                                 // parseAttributes: 'a href="x"' gives name "a" and href = x.
@@ -327,11 +329,12 @@ namespace HtmlDocForm
                     #region script
                     else
                     {
-                        // Compares the last nine characters with "</script>", case-sensitively.
-                        if (str[i - 8].ToString() + str[i - 7].ToString() + str[i - 6].ToString() + str[i - 5].ToString() + str[i - 4].ToString() + str[i - 3].ToString() + str[i - 2].ToString() + str[i - 1].ToString() + str[i].ToString() == "</script>")
+                        // Compares the last nine characters with "</script>", ignoring case.
+                        if ((str[i - 8].ToString() + str[i - 7].ToString() + str[i - 6].ToString() + str[i - 5].ToString() + str[i - 4].ToString() + str[i - 3].ToString() + str[i - 2].ToString() + str[i - 1].ToString() + str[i].ToString()).ToLower() == "</script>")
                         {
                             t = new Tag();
-                            t.Name = "script";
+                            // Named as written, like any other end tag.
+                            t.Name = str.Substring(i - 6, 6);
                             t.Type = Type.EndTag;
                             tagsn.Add(t);
 
@@ -349,7 +352,7 @@ namespace HtmlDocForm
                 {
                     #region comment 
                     // Comment mode ends at the first "-->".
-                    if (str[i - 2].ToString() + str[i - 1].ToString() + str[i].ToString() == "-->")
+                    if (i >= 2 && str[i - 2].ToString() + str[i - 1].ToString() + str[i].ToString() == "-->")
                     {
                         comment = false;
                     }

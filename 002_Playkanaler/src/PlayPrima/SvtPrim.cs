@@ -23,8 +23,8 @@ namespace PlayPrima
         public void Load()
         {
             string url = "http://cms009.dc2.movenetworks.com/cms/publish/vod2/vodchannel/svtinteraktiv/4/listing.json";
-            WebClient w = new WebClient();
-            str = w.DownloadString(url);
+            using (WebClient w = new WebClient())
+                str = w.DownloadString(url);
             // Parse reads bare key: value pairs, so the first and last characters are dropped
             // before parsing.
             str = str.Substring(1);
@@ -141,9 +141,9 @@ namespace PlayPrima
                         }
                         else if (chr == ']')
                         {
-                            // A pending object element is parsed and added, then the whole list is
-                            // stored under the key and all state is reset.
-                            if (isbranch)
+                            // A pending element, object or plain value, is parsed and added,
+                            // then the whole list is stored under the key and all state is reset.
+                            if (isbranch || tempstr.Trim() != "")
                             {
                                 if (tempstr.Trim() == "" || key.Trim() == "")
                                 {
