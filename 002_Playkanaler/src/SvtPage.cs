@@ -42,10 +42,10 @@ namespace Playkanaler
         {
             if (!Url.StartsWith("http://") && !Url.StartsWith("https://"))
             {
+                if (lasturl == null)
+                    lasturl = urlnull;
                 if (Url.StartsWith("?"))
                 {
-                    if (lasturl == null)
-                        lasturl = urlnull;
                     if (lasturl.Contains("?"))
                         Url = lasturl.Remove(lasturl.IndexOf("?")) + Url;
                     else
@@ -55,11 +55,7 @@ namespace Playkanaler
                 else if (Url.StartsWith("/"))
                     Url = "http://svtplay.se" + Url;
                 else
-                {
-                    if (lasturl == null)
-                        lasturl = urlnull;
                     Url = lasturl.Remove(lasturl.LastIndexOf("/") + 1) + Url;
-                }
             }
             return Url;
         }
