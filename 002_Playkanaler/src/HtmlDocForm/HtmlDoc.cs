@@ -12,7 +12,7 @@ namespace HtmlDocForm
     public class HtmlDoc
     {
         private string text = "";
-        private List<Object> tagsn = new List<Object>();
+        private List<Object> tags = new List<Object>();
         /// <summary>
         /// These tags never have content. parse marks them self-closed on sight, and fixString
         /// strips their end tags first.
@@ -38,19 +38,17 @@ namespace HtmlDocForm
         {
             get
             {
-                return tagsn;
+                return tags;
             }
             set
             {
-                tagsn = value;
+                tags = value;
             }
         }
 
         public string fixString(string str)
         {
-            // Length of a two-dimensional array counts every cell, so half of it is the row count:
-            // 8 cells, 4 rows.
-            for (int i = 0; i < replace.Length/2; i++)
+            for (int i = 0; i < replace.GetLength(0); i++)
             {
                 str = str.Replace(replace[i,0], replace[i, 1]);    
             }
@@ -76,13 +74,11 @@ namespace HtmlDocForm
             List<Object> temp = new List<object>();
             int level = 0;
 
-            Tag t = new Tag();
-            Text tt = new Text();
-            for (int i = 0; i < tagsn.Count; i++)
+            for (int i = 0; i < tags.Count; i++)
             {
                 
-                if (tagsn[i].GetType() == t.GetType()) {
-                    t = (Tag)tagsn[i];
+                if (tags[i].GetType() == typeof(Tag)) {
+                    Tag t = (Tag)tags[i];
                     if (t.Type == Type.EndTag)
                     {
                         // An end tag closes every open element above its match, adding a generated
@@ -125,19 +121,17 @@ namespace HtmlDocForm
                         t.Level = level;
                         temp.Add(t);
                     }
-                    tagsn[i] = t;
 
                 }
-                else if (tagsn[i].GetType() == tt.GetType())
+                else if (tags[i].GetType() == typeof(Text))
                 {
-                    tt = (Text)tagsn[i];
+                    Text tt = (Text)tags[i];
                     tt.Level = level;
-                    tagsn[i] = tt;
                     temp.Add(tt);
                 }
             }
 
-            tagsn = temp;
+            tags = temp;
         }
 
         /// <summary>
@@ -145,22 +139,19 @@ namespace HtmlDocForm
         /// </summary>
         private int highestLevel()
         {
-            List<Object> temp = tagsn;
-            Tag t = new Tag();
-            Text tt = new Text();
             int high = 0;
 
-            foreach (Object o in temp)
+            foreach (Object o in tags)
             {
-                if (o.GetType() == t.GetType())
+                if (o.GetType() == typeof(Tag))
                 {
-                    t = (Tag)o;
+                    Tag t = (Tag)o;
                     if (t.Level > high)
                         high = t.Level;
                 }
-                if (o.GetType() == tt.GetType())
+                if (o.GetType() == typeof(Text))
                 {
-                    tt = (Text)o;
+                    Text tt = (Text)o;
                     if (tt.Level > high)
                         high = tt.Level;
                 }
@@ -213,17 +204,16 @@ namespace HtmlDocForm
                                 // In text, quotes are just text.
                                 if (skrift)
                                 {
-                                    char c = str[i];
-                                    txtdeclar = c.ToString();
+                                    txtdeclar = str[i].ToString();
                                     textfield = true;
                                 }
                                 if (skrift)
                                 {
-                                    tag += str[i].ToString();
+                                    tag += str[i];
                                 }
                                 else
                                 {
-                                    htmltext += str[i].ToString();
+                                    htmltext += str[i];
                                 }
                             }
                             #endregion
@@ -248,7 +238,7 @@ namespace HtmlDocForm
                                 // whitespace-only runs are dropped.
                                 if (htmltext.Trim() != "")
                                 {
-                                    tagsn.Add(new Text(htmltext.Trim()));
+                                    tags.Add(new Text(htmltext.Trim()));
                                 }
                                 htmltext = "";
                                 skrift = true;
@@ -292,7 +282,7 @@ namespace HtmlDocForm
                                 if (nocon.Contains(t.Name.ToLower()))
                                     t.Type = Type.EndedStartTag;
 
-                                tagsn.Add(t);
+                                tags.Add(t);
                                 tag = "";
                                 skrift = false;
                             }
@@ -302,27 +292,27 @@ namespace HtmlDocForm
                             {
                                 if (skrift)
                                 {
-                                    tag += str[i].ToString();
+                                    tag += str[i];
                                 }
                                 else
                                 {
-                                    htmltext += str[i].ToString();
+                                    htmltext += str[i];
                                 }
                             }
                         }
                         else
                         {
-                            if (txtdeclar.ToString() == str[i].ToString())
+                            if (txtdeclar == str[i].ToString())
                             {
                                 textfield = false;
                             }
                             if (skrift)
                             {
-                                tag += str[i].ToString();
+                                tag += str[i];
                             }
                             else
                             {
-                                htmltext += str[i].ToString();
+                                htmltext += str[i];
                             }
                         }
                     }
@@ -330,20 +320,20 @@ namespace HtmlDocForm
                     else
                     {
                         // Compares the last nine characters with "</script>", ignoring case.
-                        if ((str[i - 8].ToString() + str[i - 7].ToString() + str[i - 6].ToString() + str[i - 5].ToString() + str[i - 4].ToString() + str[i - 3].ToString() + str[i - 2].ToString() + str[i - 1].ToString() + str[i].ToString()).ToLower() == "</script>")
+                        if (str.Substring(i - 8, 9).ToLower() == "</script>")
                         {
                             t = new Tag();
                             // Named as written, like any other end tag.
                             t.Name = str.Substring(i - 6, 6);
                             t.Type = Type.EndTag;
-                            tagsn.Add(t);
+                            tags.Add(t);
 
                             script = false;
                             js = "";
                         }
                         else
                         {
-                            js += str[i].ToString();
+                            js += str[i];
                         }
                     }
                     #endregion
@@ -352,7 +342,7 @@ namespace HtmlDocForm
                 {
                     #region comment 
                     // Comment mode ends at the first "-->".
-                    if (i >= 2 && str[i - 2].ToString() + str[i - 1].ToString() + str[i].ToString() == "-->")
+                    if (i >= 2 && str.Substring(i - 2, 3) == "-->")
                     {
                         comment = false;
                     }
@@ -387,7 +377,7 @@ namespace HtmlDocForm
                     else
                     {
                         if(str[i] != ' ')
-                            atname += str[i].ToString();     
+                            atname += str[i];     
                     }
                 }
                 else
@@ -396,9 +386,7 @@ namespace HtmlDocForm
                     {
                         if (str[i] == '"' || str[i] == '\'')
                         {
-                            char t = str[i];
-
-                            q = t.ToString();
+                            q = str[i].ToString();
 
                             enclosed = true;
                         }
@@ -411,7 +399,7 @@ namespace HtmlDocForm
                         }
                         else
                         {
-                            atvalue += str[i].ToString();
+                            atvalue += str[i];
                         }
                     }
                     else
@@ -426,7 +414,7 @@ namespace HtmlDocForm
                         }
                         else
                         {
-                            atvalue += str[i].ToString();
+                            atvalue += str[i];
                         }
                     }
                 }
@@ -450,44 +438,41 @@ namespace HtmlDocForm
         /// </summary>
         public void treeSortTags()
         {
-            List<Object> newTags = Objects;
-
             int level = highestLevel();
             string tempStr = "";
             while (level > 0)
             {
                 List<Tag> objects = new List<Tag>();
-                for (int i = newTags.Count-1; i >= 0; i--)
+                for (int i = tags.Count-1; i >= 0; i--)
                 {
-                    if(((Text)newTags[i]).Level == level) {
-                        if (newTags[i].GetType() == typeof(Text))
+                    if(((Text)tags[i]).Level == level) {
+                        if (tags[i].GetType() == typeof(Text))
                         {
-                            tempStr += ((Text)newTags[i]).String;
+                            tempStr += ((Text)tags[i]).String;
                         }
                         else
                         {
-                            if (((Tag)newTags[i]).Type == Type.EndTag)
+                            if (((Tag)tags[i]).Type == Type.EndTag)
                                 continue;
-                            objects.Insert(0,(Tag)newTags[i]);
+                            objects.Insert(0,(Tag)tags[i]);
                     
                         }
                     }
 
-                    if (((Text)newTags[i]).Level < level)
+                    if (((Text)tags[i]).Level < level)
                     {
                         if (objects.Count > 0)
                         {
-                            ((Tag)newTags[i]).Objects = objects;
+                            ((Tag)tags[i]).Objects = objects;
                             objects = new List<Tag>();
                         }
 
-                        ((Text)newTags[i]).String += tempStr;
+                        ((Text)tags[i]).String += tempStr;
                         tempStr = "";
                     }
                 }
                 level--;
             }
-            Objects = newTags;
         }
 
         
@@ -503,8 +488,7 @@ namespace HtmlDocForm
             // The whole path is lowercased, so an attribute key only matches if it is stored in
             // lowercase.
             string[] commands = str.ToLower().Split('/');
-            Tag returnTag = new Tag();
-            
+
             for(int i = 0; i < commands.Length; i++)
                 {
                     KeyValuePair<string, string> attrFind = new KeyValuePair<string, string>("", "");
@@ -512,9 +496,9 @@ namespace HtmlDocForm
                     {
                         string str2 = commands[i].Substring(commands[i].IndexOf("(")+1);
                         str2 = str2.Remove(str2.IndexOf(")"));
-                        string[] tmpI = str2.Split('=');
+                        string[] filter = str2.Split('=');
                         // The filter must contain '='. Text after a second '=' is ignored.
-                        attrFind = new KeyValuePair<string,string>(tmpI[0], tmpI[1]);
+                        attrFind = new KeyValuePair<string,string>(filter[0], filter[1]);
                         commands[i] = commands[i].Remove(commands[i].IndexOf("("));
                     }
 
@@ -543,10 +527,9 @@ namespace HtmlDocForm
                         }
                        
                     }
-                    returnTag = tg;
                 }
 
-            return returnTag;
+            return tg;
             
         }
 

@@ -51,7 +51,7 @@ namespace HtmlDocForm
     /// </summary>
     public class Tag : Text
     {
-        private Dictionary<string, string> attribues = new Dictionary<string,string>();
+        private Dictionary<string, string> attributes = new Dictionary<string,string>();
         private string name = "";
         public List<Tag> Objects = new List<Tag>();
         Type type;
@@ -78,8 +78,8 @@ namespace HtmlDocForm
 
         public Dictionary<string, string> Attributes
         {
-            get { return this.attribues; }
-            set { this.attribues = value; }
+            get { return this.attributes; }
+            set { this.attributes = value; }
         }
         public string Name
         {
@@ -110,9 +110,9 @@ namespace HtmlDocForm
             str += this.name;
             if (type != Type.EndTag)
             {
-                for (int i = 0; i < this.attribues.Count; i++)
+                for (int i = 0; i < this.attributes.Count; i++)
                 {
-                    str += " " + this.attribues.ElementAt(i).Key + "=\"" + this.attribues.ElementAt(i).Value + "\"";
+                    str += " " + this.attributes.ElementAt(i).Key + "=\"" + this.attributes.ElementAt(i).Value + "\"";
                 }
             }
             if (this.type == Type.EndedStartTag)
