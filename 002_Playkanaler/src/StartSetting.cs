@@ -13,43 +13,43 @@ namespace Playkanaler
 
     public StartSetting()
     {
-      Tab ut = new Tab("kanaler", 0);
-      Group ug = new Group();
-      const string r = "resx://Playkanaler/Playkanaler.Resources/";
+      Tab tab = new Tab("kanaler", 0);
+      Group group = new Group();
+      const string resources = "resx://Playkanaler/Playkanaler.Resources/";
 
-      Item u;
-      u = new Item("SVT", 0, r + "svt");
-      u.Attributes["setting"] = new SvtSetting();
-      ug.Add(u);
+      Item item;
+      item = new Item("SVT", 0, resources + "svt");
+      item.Attributes["setting"] = new SvtSetting();
+      group.Add(item);
 
-      ViasatSetting s;
-      s = new ViasatSetting();
-      s.channel = ViasatChannel.TV3;
-      // ug.Count keeps item indexes equal to insertion order, 0 to 4.
-      u = new Item("TV3", ug.Count, r + "tv3");
-      u.Attributes["setting"] = s;
-      ug.Add(u);
+      ViasatSetting viasat;
+      viasat = new ViasatSetting();
+      viasat.channel = ViasatChannel.TV3;
+      // group.Count keeps item indexes equal to insertion order, 0 to 4.
+      item = new Item("TV3", group.Count, resources + "tv3");
+      item.Attributes["setting"] = viasat;
+      group.Add(item);
 
-      s = new ViasatSetting();
-      s.channel = ViasatChannel.TV6;
-      u = new Item("TV6", ug.Count, r + "tv6");
-      u.Attributes["setting"] = s;
-      ug.Add(u);
+      viasat = new ViasatSetting();
+      viasat.channel = ViasatChannel.TV6;
+      item = new Item("TV6", group.Count, resources + "tv6");
+      item.Attributes["setting"] = viasat;
+      group.Add(item);
 
-      s = new ViasatSetting();
-      s.channel = ViasatChannel.TV8;
-      u = new Item("TV8", ug.Count, r + "tv8");
-      u.Attributes["setting"] = s;
-      ug.Add(u);
+      viasat = new ViasatSetting();
+      viasat.channel = ViasatChannel.TV8;
+      item = new Item("TV8", group.Count, resources + "tv8");
+      item.Attributes["setting"] = viasat;
+      group.Add(item);
 
-      s = new ViasatSetting();
-      s.channel = ViasatChannel.Sport;
-      u = new Item("Viasat Sport", ug.Count, r + "sport");
-      u.Attributes["setting"] = s;
-      ug.Add(u);
+      viasat = new ViasatSetting();
+      viasat.channel = ViasatChannel.Sport;
+      item = new Item("Viasat Sport", group.Count, resources + "sport");
+      item.Attributes["setting"] = viasat;
+      group.Add(item);
 
-      ut.Add(ug);
-      Tabs.Add(ut);
+      tab.Add(group);
+      Tabs.Add(tab);
 
       SelectedTabIndex = 0;
       View = SelectedTab.View = new ChannelView();

@@ -33,7 +33,7 @@ namespace Playkanaler
                 client.Encoding = Encoding.UTF8;
                 client.Headers.Add("User-Agent", "Mozilla/4.0+");
 
-                XDocument doc = new XDocument();
+                XDocument doc;
 
                 // All supported channels and streams, except for Sport
 
@@ -60,7 +60,7 @@ namespace Playkanaler
 
                 foreach(var pr in doc.Element("Products").Elements("Product"))
                 {
-                    var i = new Item(Convert.ToString(this.id) + " " + pr.Element("Title").ToString(), g.Count) { };
+                    var i = new Item(Convert.ToString(this.id) + " " + pr.Element("Title").ToString(), g.Count);
                     // ToString yields the Title markup with its CDATA wrapper; text after the last
                     // '[' and before the next ']' is the bare title, which also drops the id
                     // prefix. Titles containing brackets get cut short.
