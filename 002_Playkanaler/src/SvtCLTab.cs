@@ -23,20 +23,20 @@ namespace Playkanaler
         {
 
         }
-        public SvtCLTab(string hea, int inx)
+        public SvtCLTab(string Title, int indx)
         {
-            Title = hea;
-            this.Index = inx;
+            this.Title = Title;
+            this.Index = indx;
         }
-        public SvtCLTab(int inx, SvtItem Item, SvtPage Pageref, string Tagid,string Pagelinktemplate,int pagecoun)
+        public SvtCLTab(int indx, SvtItem Item, SvtPage Pageref, string Tagid,string Pagelinktemplate,int Pagecount)
         {
-            this.Index = inx;
+            this.Index = indx;
             pageref = Pageref;
             item = Item;
             this.Title = item.Title;
             tagid = Tagid;
             pagelinktemplate = Pagelinktemplate;
-            pagecount = pagecoun;
+            pagecount = Pagecount;
         }
         public override void Load()
         {

@@ -23,7 +23,7 @@ namespace Playkanaler
         /// Static: the last address resolved by any SvtPage. fixUrl uses it as the base for a
         /// query-only or relative link when this page has no previous address.
         /// </summary>
-        static string urlnull = "";
+        static string lastResolvedUrl = "";
         public string lasturl;
         public string url;
         public List<SvtItem> HeaderLinks = new List<SvtItem>();
@@ -43,7 +43,7 @@ namespace Playkanaler
             if (!Url.StartsWith("http://") && !Url.StartsWith("https://"))
             {
                 if (lasturl == null)
-                    lasturl = urlnull;
+                    lasturl = lastResolvedUrl;
                 if (Url.StartsWith("?"))
                 {
                     if (lasturl.Contains("?"))
@@ -72,7 +72,7 @@ namespace Playkanaler
             {
                 lasturl = url;
                 url = fixUrl(Url);
-                urlnull = url;
+                lastResolvedUrl = url;
                 
 
                 //Streama hela sidan till en variabel
@@ -86,9 +86,9 @@ namespace Playkanaler
                 Uri uri = new Uri(url);
                 UriBuilder Urlbuilder = new UriBuilder(uri);
                 Urlbuilder.Query = query;
-                string s = client.DownloadString(Urlbuilder.Uri);
+                string html = client.DownloadString(Urlbuilder.Uri);
                 lasturl = url;
-                parse(s);
+                parse(html);
             }
             catch
             {
@@ -358,9 +358,9 @@ namespace Playkanaler
                                     thisItem.Title = tab;
                                 }
 
-                                ContentList TabLink = new ContentList(this);
-                                parseContentList(item2, ref TabLink);
-                                foreach (var item3 in TabLink.items)
+                                ContentList NestedList = new ContentList(this);
+                                parseContentList(item2, ref NestedList);
+                                foreach (var item3 in NestedList.items)
                                 {
                                     cl.items.Add(item3);
                                 }

@@ -14,9 +14,7 @@ namespace Playkanaler
     {
         public SvtSetting()
         {
-            EpView NoView = new EpView();
-
-            View = NoView;
+            View = new EpView();
             // Stays -1 until loadingDone picks the selected tab.
             SelectedTabIndex = -1;
             Heading = "SvtPlay";
@@ -31,8 +29,8 @@ namespace Playkanaler
         /// Static, so it is shared by every SvtSetting. ClickItem stores the clicked title here
         /// before the child setting loads, and the title check reads it afterwards.
         /// </summary>
-        static string pltitle = "";
-        private List<SvtPage> pagew = new List<SvtPage>();
+        static string playtitle = "";
+        private List<SvtPage> pages = new List<SvtPage>();
         /// <summary>
         /// "0" is the value doLoading checks for. It loads the category page and the front page
         /// instead of a single address.
@@ -41,8 +39,8 @@ namespace Playkanaler
 
         public static string PlayTitle
         {
-            get { return pltitle; }
-            set { pltitle = value; }
+            get { return playtitle; }
+            set { playtitle = value; }
         }
 
         public string MediaTitle
@@ -150,16 +148,14 @@ namespace Playkanaler
                         // opens in the Media Center browser.
                         if (s.MediaUrl.StartsWith("url:"))
                         {
-                            string[] to = { ":", "/", "," };
-                            string[] from = { "%3A", "%2F", "%2C" };
+                            string[] from = { ":", "/", "," };
+                            string[] to = { "%3A", "%2F", "%2C" };
                             // The pipe is encoded first. "%" itself is never encoded, so existing
                             // escapes pass through unchanged. The "url:" prefix is encoded too:
                             // "url:a/b,c" becomes "url%3Aa%2Fb%2Cc".
-                            string st = '|'+"";
-                            string si = "%7C";
-                            s.MediaUrl = s.MediaUrl.Replace(st, si);
-                            for (int i = 0; i < 3; i++)
-                                s.MediaUrl = s.MediaUrl.Replace(to[i], from[i]);
+                            s.MediaUrl = s.MediaUrl.Replace("|", "%7C");
+                            for (int i = 0; i < from.Length; i++)
+                                s.MediaUrl = s.MediaUrl.Replace(from[i], to[i]);
                             s.MediaUrl = String.Format("http://svt.se/svt/road/Classic/shared/flash/VideoPlayer/svtplayer-2010.2.swf?dynamicStreams={0}&autostart=true", s.MediaUrl);
                             Microsoft.MediaCenter.Hosting.AddInHost.Current.MediaCenterEnvironment.NavigateToPage(default(Microsoft.MediaCenter.PageId), s.MediaUrl);
                             Settings.WriteReg("lasturl", s.MediaUrl);
@@ -191,27 +187,27 @@ namespace Playkanaler
 
 
         /// <summary>
-        /// Fills pagew with one page for a normal address, or two pages (categories, then the front
+        /// Fills pages with one page for a normal address, or two pages (categories, then the front
         /// page) for "0".
         /// </summary>
         private void doLoading(object obj)
         {
             if ((string)obj != "0")
             {
-                pagew.Clear();
-                pagew.Add(new SvtPage());
-                pagew[0].Navigate((string)obj);
+                pages.Clear();
+                pages.Add(new SvtPage());
+                pages[0].Navigate((string)obj);
             }
             else
             {
-                pagew.Clear();
-                pagew.Add(new SvtPage());
-                pagew[0].Navigate(CategoryUrl);
+                pages.Clear();
+                pages.Add(new SvtPage());
+                pages[0].Navigate(CategoryUrl);
                 // Set after Navigate because parse replaces the title with the page's head title.
                 // This names the first tab "Kategorier".
-                pagew[0].title = "Kategorier";
-                pagew.Add(new SvtPage());
-                pagew[1].Navigate("http://svtplay.se");
+                pages[0].title = "Kategorier";
+                pages.Add(new SvtPage());
+                pages[1].Navigate("http://svtplay.se");
             }
         }
 
@@ -221,20 +217,20 @@ namespace Playkanaler
         /// </summary>
         private void loadingDone(object obj)
         {
-            View NoView = new EpView();
-            for (int i = 0; i < pagew.Count; i++)
+            View epView = new EpView();
+            for (int i = 0; i < pages.Count; i++)
             {
                 // A page without content lists ends the whole loop. Later pages, including their
                 // header links, are not added.
-                if (pagew[i].Lists.Count == 0)
+                if (pages[i].Lists.Count == 0)
                     return;
                 // Only the first content list of a page becomes tabs.
-                ContentList Contents = pagew[i].Lists[0];
-                MediaUrl = pagew[i].mediapath;
-                HasPlayer = pagew[i].hasPlayer;
-                HasWM = pagew[i].wm;
-                MediaTitle = pagew[i].mediatitle;
-                MediaDesc = pagew[i].mediadesc;
+                ContentList Contents = pages[i].Lists[0];
+                MediaUrl = pages[i].mediapath;
+                HasPlayer = pages[i].hasPlayer;
+                HasWM = pages[i].wm;
+                MediaTitle = pages[i].mediatitle;
+                MediaDesc = pages[i].mediadesc;
 
                 if (Contents.TabLinks.Count > 0)
                 {
@@ -242,8 +238,8 @@ namespace Playkanaler
                     // is filled now, from items and paging data already downloaded.
                     foreach (SvtItem svtItem in Contents.TabLinks)
                     {
-                        SvtCLTab katTab = new SvtCLTab(Tabs.Count, svtItem, pagew[i], Contents.TagId,"",-1);
-                        katTab.View = NoView;
+                        SvtCLTab katTab = new SvtCLTab(Tabs.Count, svtItem, pages[i], Contents.TagId,"",-1);
+                        katTab.View = epView;
                         if (svtItem.selected)
                         {
                             katTab.AddItemFromList(Contents.Items.ToArray(), "");
@@ -261,14 +257,14 @@ namespace Playkanaler
 
                     // No tab links: the whole list becomes one tab named after the page title. It
                     // carries the paging data so it can load itself.
-                    SvtCLTab katTab = new SvtCLTab(Tabs.Count, new SvtItem(pagew[i].title), pagew[i], Contents.TagId, Contents.pagelinktemplate, Contents.numpages);
-                    katTab.View = NoView;   
+                    SvtCLTab katTab = new SvtCLTab(Tabs.Count, new SvtItem(pages[i].title), pages[i], Contents.TagId, Contents.pagelinktemplate, Contents.numpages);
+                    katTab.View = epView;   
                     SelectedTabIndex = 0;
                     Tabs.Add(katTab);
                 }
                 // Header links go to an extra "Mer" list tab after the content tabs. Links without
                 // a title are left out.
-                if (pagew[i].HeaderLinks.Count > 0)
+                if (pages[i].HeaderLinks.Count > 0)
                 {
                     Tab MerTab = new Tab("Mer", Tabs.Count);
                     View v = new View("List", "ListItem");
@@ -276,7 +272,7 @@ namespace Playkanaler
                     v.ShowBackground = true;
                     MerTab.View = v;
                     Group merlist = new Group("");
-                    foreach (SvtItem svtItem in pagew[i].HeaderLinks)
+                    foreach (SvtItem svtItem in pages[i].HeaderLinks)
                     {
                         if (svtItem.Title != "" && svtItem.Title != null)
                         { Item it = svtItem.ToItem(); it.Index = MerTab.Count; merlist.Add(it); }
