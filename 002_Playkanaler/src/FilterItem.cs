@@ -18,20 +18,20 @@ namespace Playkanaler
         {
         }
 
-        public FilterItem(string attr, string wher, string equl)
+        public FilterItem(string attribute, string where, string equal)
         {
-            Title = equl;
-            this.attribute = attr;
-            this.where = wher;
-            this.equals = equl;
+            Title = equal;
+            this.attribute = attribute;
+            this.where = where;
+            this.equals = equal;
         }
 
-        public FilterItem(string attr, string wher, string equl, int indx)
+        public FilterItem(string attribute, string where, string equal, int indx)
         {
-            Title = equl;
-            this.attribute = attr;
-            this.where = wher;
-            this.equals = equl;
+            Title = equal;
+            this.attribute = attribute;
+            this.where = where;
+            this.equals = equal;
             // FilterTab passes 0, 1, 2... here in the order the values are listed.
             Index = indx;
         }

@@ -15,12 +15,11 @@ namespace Playkanaler
         public FilterTab(string title, List<Item> filmer, string attribute, bool reverse)
         {
             Title = title;
-            View v = new View("List", "ListItem");
-            View = v;
+            View = new View("List", "ListItem");
             this.filmer = filmer;
             this.attribute = attribute;
             this.reverse = reverse;
-            List<object> tempairies = new List<object>();
+            List<object> values = new List<object>();
             // A value is split on ",", or else on "|", or else kept whole, so only one separator
             // applies. "a,b|c" gives "a" and "b|c". Parts are not trimmed, so " b" and "b" stay
             // separate entries.
@@ -30,41 +29,41 @@ namespace Playkanaler
                 {
                     foreach (var item in film.Attributes[attribute].ToString().Split(','))
                     {
-                        tempairies.Add(item);
+                        values.Add(item);
                     }
                 }
                 else if (film.Attributes[attribute].ToString().Contains("|"))
                 {
                     foreach (var item in film.Attributes[attribute].ToString().Split('|'))
                     {
-                        tempairies.Add(item);
+                        values.Add(item);
                     }
                 }
                 else
                 {
-                    tempairies.Add(film.Attributes[attribute].ToString());
+                    values.Add(film.Attributes[attribute].ToString());
                 }
             }
             // GroupBy removes duplicates after sorting. Indexes run 0 to n-1 in that order.
-            var clips = tempairies.OrderBy(filters => filters).GroupBy(filters => filters).Select(g => new { genre = g.Key, Movies = g });
+            var clips = values.OrderBy(filters => filters).GroupBy(filters => filters).Select(g => new { genre = g.Key, Movies = g });
 
-            Group Clips = new Group("");
+            Group filterGroup = new Group("");
             int count = 0;
             if (reverse)
                 clips = clips.Reverse();
             foreach (var group in clips)
             {
                 if (group.genre.ToString() != "")
-                    Clips.Add(new FilterItem(attribute, attribute, group.genre.ToString(), count));
-                else Clips.Add(new FilterItem(attribute, attribute, "Okänt", count));
+                    filterGroup.Add(new FilterItem(attribute, attribute, group.genre.ToString(), count));
+                else filterGroup.Add(new FilterItem(attribute, attribute, "Okänt", count));
                 count++;
             }
-            Add(Clips);
+            Add(filterGroup);
         }
         string attribute = "";
         List<Item> filmer;
         bool reverse = false;
-        Group g2 = new Group("");
+        Group loadedGroup = new Group("");
 
         public override void Load()
         {
@@ -114,7 +113,8 @@ namespace Playkanaler
                 clips = clips.Reverse();
             foreach (var group in clips)
             {
-                // Each item is posted to the UI thread, which is the only place g2 is changed.
+                // Each item is posted to the UI thread, which is the only place loadedGroup is
+                // changed.
                 if (group.genre.ToString() != "")
                     Application.DeferredInvoke(new DeferredHandler(additem), new FilterItem(attribute, attribute, group.genre.ToString(), count));
                 else 
@@ -130,7 +130,7 @@ namespace Playkanaler
         {
             // The tab may be disposed before queued items arrive.
             if (!IsDisposed)
-                g2.Add((Item)obj);
+                loadedGroup.Add((Item)obj);
             
         }
 

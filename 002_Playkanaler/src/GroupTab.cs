@@ -14,20 +14,20 @@ namespace Playkanaler
         public GroupTab(string title, Item[] filmer, string groupby, bool reverse)
         {
             Title = title;
-            this.fil = filmer.ToList();
-            this.groupby1 = groupby;
-            this.reverse1 = reverse;
+            this.filmer = filmer.ToList();
+            this.groupby = groupby;
+            this.reverse = reverse;
         }
-        string groupby1 = "";
-        List<Item> fil;
-        bool reverse1 = false;
+        string groupby = "";
+        List<Item> filmer;
+        bool reverse = false;
 
         public override void Load()
         {
             if (!IsLoaded)
             {
-                var genres = fil.OrderBy(film => film.Attributes[groupby1]).GroupBy(film => film.Attributes[groupby1].ToString()).Select(g => new { genre = g.Key, Movies = g });
-                if (reverse1)
+                var genres = filmer.OrderBy(film => film.Attributes[groupby]).GroupBy(film => film.Attributes[groupby].ToString()).Select(g => new { genre = g.Key, Movies = g });
+                if (reverse)
                     genres = genres.Reverse();
                 int i = 1;
                 // Groups are walked in reverse of their sorted order, so the highest value comes
@@ -35,8 +35,8 @@ namespace Playkanaler
                 foreach (var group in genres.Reverse())
                 {
                     Group movies;
-                    if (group.genre.ToString() != "")
-                        movies = new Group(group.genre.ToString());
+                    if (group.genre != "")
+                        movies = new Group(group.genre);
                     else movies = new Group("Okänt");
                     foreach (Item item in group.Movies)
                     {

@@ -26,10 +26,10 @@ namespace Playkanaler
         {
             int ind = this.Index;
             string path = this.Path;
-            DateTime lets = default(DateTime);
+            DateTime added = default(DateTime);
             if (this.Attributes.ContainsKey("Added"))
             {
-                lets = (DateTime)this.Attributes["Added"];
+                added = (DateTime)this.Attributes["Added"];
             }
             foreach (KeyValuePair<string, object> at in item.Attributes)
             {
@@ -41,7 +41,7 @@ namespace Playkanaler
                     }
                 }
             }
-            this.Attributes["Added"] = lets;
+            this.Attributes["Added"] = added;
             this.Index = ind;
             this.Path = path;
             // The returned Item shares this Attributes dictionary, so a change to either shows in

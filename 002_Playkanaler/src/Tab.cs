@@ -9,7 +9,7 @@ namespace Playkanaler
     public class Tab : VirtualList
     {
         ArrayListDataSet groups = new ArrayListDataSet();
-        Item[] tepmItems;
+        Item[] tempItems;
         bool isloaded = false;
         int index = 0;
         string title;
@@ -31,7 +31,7 @@ namespace Playkanaler
         {
             title = Title;
             index = indx;
-            tepmItems = itms;
+            tempItems = itms;
             View = view;
         }
         /// <summary>
@@ -42,13 +42,13 @@ namespace Playkanaler
         {
             if (!IsLoaded)
             {
-                if (tepmItems == null)
+                if (tempItems == null)
                 {
-                    tepmItems = new Item[0];
+                    tempItems = new Item[0];
                 }
                 IsLoaded = true;
                 Group g = new Group();
-                foreach (Item i in tepmItems)
+                foreach (Item i in tempItems)
                 {
                     g.Add(i);
                 }

@@ -8,7 +8,7 @@ namespace Playkanaler
     public class View
     {
         string name;
-        string cn;
+        string contentname;
         int height;
         int width;
         int beginpadding;
@@ -19,10 +19,10 @@ namespace Playkanaler
         { 
 
         }
-        public View(string n,string cnn)
+        public View(string name,string contentname)
         {
-            Name = n;
-            ContentName = cnn;
+            Name = name;
+            ContentName = contentname;
         }
         public bool ShowBackground
         {
@@ -71,8 +71,8 @@ namespace Playkanaler
         }
         public string ContentName
         {
-            get { return cn; }
-            set { cn = value; }
+            get { return contentname; }
+            set { contentname = value; }
         }
     }
 }

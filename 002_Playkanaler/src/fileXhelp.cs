@@ -47,15 +47,15 @@ namespace Playkanaler
         /// </summary>
         public ArrayListDataSet GetDrives()
         {
-            ArrayListDataSet drib = new ArrayListDataSet();
+            ArrayListDataSet roots = new ArrayListDataSet();
             DriveInfo[] drives = DriveInfo.GetDrives();
             foreach (DriveInfo drive in drives)
             {
                 if (drive.DriveType == DriveType.Fixed || drive.DriveType == DriveType.Network)
-                    drib.Add(drive.RootDirectory);
+                    roots.Add(drive.RootDirectory);
             }
 
-            return drib;
+            return roots;
         }
 
         private void addpath(object obj)
@@ -137,18 +137,18 @@ namespace Playkanaler
         /// Folders come first, then files. Any exception while listing returns whatever was
         /// gathered so far, possibly nothing.
         /// </summary>
-        public ArrayListDataSet GetAll(DirectoryInfo dii)
+        public ArrayListDataSet GetAll(DirectoryInfo dir)
         {
             ArrayListDataSet items = new ArrayListDataSet();
             try
             {
-                DirectoryInfo[] dis = dii.GetDirectories();
+                DirectoryInfo[] dis = dir.GetDirectories();
                 foreach (DirectoryInfo di in dis)
                 {
                     items.Add(di);
                 }
 
-                FileInfo[] fis = dii.GetFiles();
+                FileInfo[] fis = dir.GetFiles();
                 foreach (FileInfo fi in fis)
                 {
                     items.Add(fi);

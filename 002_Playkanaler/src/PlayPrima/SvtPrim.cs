@@ -109,7 +109,7 @@ namespace PlayPrima
             bool isbranch = false;
             bool isarray = false;
             List<object> valuearray = new List<object>();
-            int sknum = 0;
+            int depth = 0;
             string tempstr = "";
             for (int x = 0; x < str.Length; x++)
             {
@@ -122,15 +122,15 @@ namespace PlayPrima
                 }
                 else if (!skip)
                 {
-                    // sknum is the brace depth. Only at depth 0 do the separators act; deeper text
-                    // is collected raw for a recursive Parse.
-                    if (sknum == 0)
+                    // depth counts the open braces. Only at depth 0 do the separators act; deeper
+                    // text is collected raw for a recursive Parse.
+                    if (depth == 0)
                     {
                         if (chr == '{')
                         {
                             // The opening brace is not added to tempstr, so the nested text holds
                             // only the inner pairs.
-                            sknum++;
+                            depth++;
                             isbranch = true;
                         }
                         else if (chr == '[')
@@ -218,15 +218,15 @@ namespace PlayPrima
                     }
                     else if (chr == '{')
                     {
-                        sknum++;
+                        depth++;
                         tempstr = tempstr + chr;
                     }
                     else if (chr == '}')
                     {
-                        sknum--;
+                        depth--;
                         // The closing brace at depth 1 is dropped, for the same reason as the
                         // opening one.
-                        if (sknum > 0)
+                        if (depth > 0)
                         {
                             tempstr = tempstr + chr;
                         }
