@@ -22,30 +22,30 @@ namespace Playkanaler
       item.Attributes["setting"] = new SvtSetting();
       group.Add(item);
 
-      ViasatSetting viasat;
-      viasat = new ViasatSetting();
-      viasat.channel = ViasatChannel.TV3;
+      ViasatSetting s;
+      s = new ViasatSetting();
+      s.channel = ViasatChannel.TV3;
       // group.Count keeps item indexes equal to insertion order, 0 to 4.
       item = new Item("TV3", group.Count, resources + "tv3");
-      item.Attributes["setting"] = viasat;
+      item.Attributes["setting"] = s;
       group.Add(item);
 
-      viasat = new ViasatSetting();
-      viasat.channel = ViasatChannel.TV6;
+      s = new ViasatSetting();
+      s.channel = ViasatChannel.TV6;
       item = new Item("TV6", group.Count, resources + "tv6");
-      item.Attributes["setting"] = viasat;
+      item.Attributes["setting"] = s;
       group.Add(item);
 
-      viasat = new ViasatSetting();
-      viasat.channel = ViasatChannel.TV8;
+      s = new ViasatSetting();
+      s.channel = ViasatChannel.TV8;
       item = new Item("TV8", group.Count, resources + "tv8");
-      item.Attributes["setting"] = viasat;
+      item.Attributes["setting"] = s;
       group.Add(item);
 
-      viasat = new ViasatSetting();
-      viasat.channel = ViasatChannel.Sport;
+      s = new ViasatSetting();
+      s.channel = ViasatChannel.Sport;
       item = new Item("Viasat Sport", group.Count, resources + "sport");
-      item.Attributes["setting"] = viasat;
+      item.Attributes["setting"] = s;
       group.Add(item);
 
       tab.Add(group);
